@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace EZFX_40.SharedCode
 {
@@ -14,21 +15,27 @@ namespace EZFX_40.SharedCode
 
 		public static void ClearLog()
 		{
+			File.WriteAllText(m_strLogFile, string.Empty);
 		}
 
 		public static void Write_Message(string message, string source)
 		{
+			File.AppendAllText(m_strLogFile, "Time:    " + DateTime.Now.ToString()
+				+ "\nSource:  " + source
+				+ "\nMessage: " + FormatParagraph(message)
+				+ "\n----------------------------------------------------------------------\n\n");
 		}
 
 		public static void Write_Ex(Exception ex)
 		{
-			// Only builds the text; nothing here writes it anywhere. ex.StackTrace is null for an
-			// exception that was never thrown, so ToString on it would throw.
+			// ex.StackTrace is null for an exception that was never thrown, so ToString on it would
+			// throw.
 			string strMessage = "Time:    " + DateTime.Now.ToString()
 				+ "\nMessage: " + ex.Message
 				+ "\nData:    " + ex.StackTrace.ToString()
 				+ "\nException:" + ex.InnerException
 				+ "\n----------------------------------------------------------------------\n\n";
+			File.AppendAllText(m_strLogFile, strMessage);
 		}
 
 		private static string FormatParagraph(string paragraph)
@@ -43,7 +50,7 @@ namespace EZFX_40.SharedCode
 					string p = paragraph.Replace("\n", " ") + " ";
 					
 					int index = 0;
-					while (index < p.Length && index > 0)
+					while (index >= 0 && index < p.Length)
 					{
 						if (index > 0)
 						{

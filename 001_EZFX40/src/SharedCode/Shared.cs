@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using Microsoft.Xna.Framework;
 
 namespace EZFX_40.SharedCode
@@ -409,6 +410,10 @@ namespace EZFX_40.SharedCode
 
 		public static void RunCommand(string command, string directory)
 		{
+			ProcessStartInfo info = OperatingSystem.IsWindows() ? new ProcessStartInfo("cmd.exe", "/c " + command) : new ProcessStartInfo("/bin/sh", new[] { "-c", command });
+			info.WorkingDirectory = directory;
+			using (Process process = Process.Start(info))
+				process.WaitForExit();
 		}
 		#endregion
 	}

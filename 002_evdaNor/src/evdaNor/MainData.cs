@@ -25,6 +25,9 @@ namespace evdaNor
         /// </summary>
         public static int levelNumber = 0;
 
+        public const int HUNDRED = 100;
+        public const int NINETY = 90;
+
         //Statistics
 
         public static int unitsKilled = 0;

@@ -509,7 +509,7 @@ namespace evdaNor.Engine
                 if (endlessMode == false)
                 {
                     //we lost the game.                    
-                        gameLost = true;
+                    if (gameLost == true)
                         saveLevelData();
                     //record this round to the levels.
                     MainData.setLevelData(scoreManager.getScore(), levelNumber - 1);

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using GameStateManagement;
-using Microsoft.Xna.Framework.Storage;
 using EZFX_40.EZFX2D;
 
 namespace evdaNor.Engine

@@ -30,6 +30,11 @@ namespace evdaNor.Engine
         protected int g = 400;
 
         /// <summary>
+        /// The reload a turret needs before it fires again; the spin gun counts up to it.
+        /// </summary>
+        protected const int MINIMUM_COOL_DOWN = 400;
+
+        /// <summary>
         /// The timer starts above g (400), so the first shot goes as soon as an enemy enters the
         /// row. After that, at reloadSpeed 1, it takes 400 updates to recharge.
         /// </summary>

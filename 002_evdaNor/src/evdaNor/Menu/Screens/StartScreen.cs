@@ -114,7 +114,7 @@ namespace evdaNor.Menu.Screens
         {    
             // Default for the keyboard path. A pad press overrides it.
             MainData.controllingPlayer = PlayerIndex.One;
-            int playerIndexAdd = 0;
+            int playerIndexAdd = -1;
             // Pads are checked One to Four, and the first with A pressed wins, so lower indices
             // have priority.
             for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
