@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using evdaNor;
 using evdaNor.Engine;
 using Fort;
@@ -147,6 +148,28 @@ namespace evdaNor.Tests
             yield return 3;
             Pad.SetButton(button, false);
             yield return 3;
+        }
+
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern int SDL_PushEvent(byte[] ev);
+
+        public const int Enter = 13, Escape = 27, Down = 0x40000051;
+
+        /// <summary>
+        /// Presses and releases a key (an SDL key code) through SDL's event queue, as the keyboard
+        /// would.
+        /// </summary>
+        public IEnumerable<int> Key(int key)
+        {
+            // SDL_KEYDOWN, then SDL_KEYUP; the key code sits at byte 20 of the event.
+            foreach (int type in new[] { 0x300, 0x301 })
+            {
+                byte[] ev = new byte[56];
+                BitConverter.GetBytes(type).CopyTo(ev, 0);
+                BitConverter.GetBytes(key).CopyTo(ev, 20);
+                SDL_PushEvent(ev);
+                yield return 3;
+            }
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using evdaNor.Menu.Screens;
 using GameStateManagement;
 using Microsoft.Xna.Framework.Input;
@@ -22,8 +25,24 @@ namespace evdaNor.Tests
             Assert.Equal("Nova Remnant", run.Game1.Window.Title);
             Assert.IsType<BackgroundScreen>(run.Screens.GetScreens()[0]);
 
+            // A saved player, in the folder where the save device keeps the game's container.
+            string folder = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "evdaNor");
+            Directory.CreateDirectory(folder);
+            MainData.STATS_kills = 42;
+            using (FileStream file = File.Create(Path.Combine(folder, "MainSave.xml")))
+                new XmlSerializer(typeof(SaveData)).Serialize(file, new SaveData());
+            MainData.newPlayer();
+            MainData.hasGameLoaded = false;
+
+            // A on pad One chooses player one, counted from 0 as the input arrays are.
+            MainData.playerIndex = 3;
             foreach (int f in run.ToMainMenu()) yield return f;
-            Assert.True(MainData.hasGameLoaded || MainData.saveDevice != null);
+            Assert.Equal(0, MainData.playerIndex);
+            Assert.Equal(Microsoft.Xna.Framework.PlayerIndex.One, MainData.controllingPlayer);
+
+            // The save device is chosen on a later update, then the player's data is loaded.
+            Assert.True(MainData.hasGameLoaded);
+            Assert.Equal(42, MainData.STATS_kills);
         }
     }
 }
