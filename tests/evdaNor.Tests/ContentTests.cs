@@ -48,8 +48,9 @@ namespace evdaNor.Tests
 
             for (int n = 1; n <= 20; n++)
             {
-                LoadingScreen.Load(run.Screens, true, null, new GameplayScreen(n));
-                foreach (int f in run.Until(() => run.Has<GameplayScreen>() && run.Top<GameplayScreen>().IsActive)) yield return f;
+                GameplayScreen level = new GameplayScreen(n);
+                LoadingScreen.Load(run.Screens, true, null, level);
+                foreach (int f in run.Until(() => run.Top<GameplayScreen>() == level && level.IsActive)) yield return f;
 
                 // Every enemy is released, which loads it, and every turret placed.
                 Director director = run.Director;

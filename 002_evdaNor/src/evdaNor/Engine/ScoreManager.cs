@@ -82,7 +82,7 @@ namespace evdaNor.Engine
             // Survival rounds have no clear bonus.
             if (MainData.levelNumber != 0)
             {
-                TextManager.drawTextBorder(font, spriteBatch, "BONUS " + timeBonus, Color.Black, Color.Gold, 0.5f, 0, new Vector2(560, 42));
+                TextManager.drawTextBorder(font, spriteBatch, "BONUS " + timeBonus, Color.Black, Color.Gold, 0.5f, 0, new Vector2(800, 100));
             }
         }
     }
