@@ -39,9 +39,11 @@ namespace evdaNor.Tests
             Director director = run.Director;
 
             // The tutorial comes first: four slides, then it fades out.
+            Assert.NotNull(GameRun.Field(director, "tut"));
             for (int i = 0; i < 4; i++)
                 foreach (int f in run.Press(Buttons.A)) yield return f;
             yield return 110;
+            Assert.Null(GameRun.Field(director, "tut"));
 
             // The cannon's asteroid is at column 2, row 2; the enemy's at column 7.
             Player player = director.getPlayer();
