@@ -284,5 +284,45 @@ namespace evdaNor.Tests
             foreach (int f in run.Until(() => run.Has<MainMenuScreen>() && !run.Has<GameplayScreen>())) yield return f;
             Assert.False(MainData.gameInProgress);
         }
+    
+        [Fact]
+        public void ShouldersStepThroughTheTurretsAndTriggersTurnTheMirrorUnderTheCursor()
+        {
+            GameRun.Play(Controls, trial: false);
+        }
+
+        static IEnumerable<int> Controls(GameRun run)
+        {
+            foreach (int f in ToLevelOne(run)) yield return f;
+            Director director = run.Director;
+            director.endTutorial();
+            Player player = director.getPlayer();
+
+            Mirror mirror = new Mirror(director);
+            run.Place(mirror, 0, 0);
+            player.getTurrets().Add(new Scanner(director));
+            player.getTurrets().Add(new SlowTurret(director));
+            yield return 2;
+
+            foreach (int f in run.Press(Buttons.RightShoulder)) yield return f;
+            Assert.IsType<SlowTurret>(player.getSelectedTurret());
+            foreach (int f in run.Press(Buttons.RightShoulder)) yield return f;
+            Assert.IsType<Scanner>(player.getSelectedTurret());
+            foreach (int f in run.Press(Buttons.LeftShoulder)) yield return f;
+            Assert.IsType<SlowTurret>(player.getSelectedTurret());
+
+            // Held triggers keep turning the mirror, the left one one way, the right one back.
+            run.Pad.SetAxis(Stubs.VirtualGamePad.Axis.LeftTrigger, 1);
+            yield return 20;
+            run.Pad.SetAxis(Stubs.VirtualGamePad.Axis.LeftTrigger, 0);
+            yield return 3;
+            float turned = (float)GameRun.Field(mirror, "angle");
+            Assert.True(turned > 0.1f);
+            run.Pad.SetAxis(Stubs.VirtualGamePad.Axis.RightTrigger, 1);
+            yield return 10;
+            run.Pad.SetAxis(Stubs.VirtualGamePad.Axis.RightTrigger, 0);
+            yield return 3;
+            Assert.True((float)GameRun.Field(mirror, "angle") < turned);
+        }
     }
 }
