@@ -99,22 +99,25 @@ namespace evdaNor.Tests
             foreach (int f in run.ToMainMenu()) yield return f;
             MainData.STATS_kills = 7;
             Assert.True(MainData.savePlayerData());
+            MainData.musicLevel = 0;
 
             for (int i = 0; i < 3; i++)
                 foreach (int f in run.Press(Buttons.DPadDown)) yield return f;
             foreach (int f in run.Press(Buttons.A)) yield return f;
             OptionsMenuScreen options = run.Top<OptionsMenuScreen>();
             Assert.Equal("Delete Game Data", GameRun.Entries(options)[2]);
+            Assert.EndsWith("Muted", GameRun.Entries(options)[1]);
 
-            // Effects step from 10 round to 0, shown as Muted; music from 7 to 8.
+            // Effects step from 10 round to 0, shown as Muted; music from 0 to 1.
             foreach (int f in run.Press(Buttons.A)) yield return f;
             Assert.Equal(0, MainData.effectsLevel);
             Assert.EndsWith("Muted", GameRun.Entries(options)[0]);
             Assert.Equal(0f, ((float[])GameRun.Field(MainData.soundEffects, "_volume"))[0]);
             foreach (int f in run.Press(Buttons.DPadDown)) yield return f;
             foreach (int f in run.Press(Buttons.A)) yield return f;
-            Assert.Equal(8, MainData.musicLevel);
-            Assert.Equal(0.8f, ((float[])GameRun.Field(MainData.music, "_volume"))[0]);
+            Assert.Equal(1, MainData.musicLevel);
+            Assert.EndsWith(": 1", GameRun.Entries(options)[1]);
+            Assert.Equal(0.1f, ((float[])GameRun.Field(MainData.music, "_volume"))[0]);
 
             // Delete asks first, then deletes the save, resets the player and closes.
             foreach (int f in run.Press(Buttons.DPadDown)) yield return f;

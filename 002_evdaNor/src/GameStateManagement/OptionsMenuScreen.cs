@@ -78,8 +78,15 @@ namespace GameStateManagement
             MenuEntries.Add(back);
         }
 
+        /// <summary>
+        /// Writes every entry's text from the current values, so a level of 0 shows as Muted from
+        /// the start too.
+        /// </summary>
         void SetMenuEntryText()
         {
+            EffectsLevel.Text = "Sound Effect Level : " + (effectsLevel != 0 ? effectsLevel.ToString() : "Muted");
+            MusicLevel.Text = "Music Level : " + (musicLevel != 0 ? musicLevel.ToString() : "Muted");
+            autoSaveEnabled.Text = "Auto Save Enabled : " + getAutoAnswer();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using evdaNor;
 using NovaRemnant.Menu.Screens;
 
@@ -50,7 +51,7 @@ namespace GameStateManagement
             LoadingScreen.Load(ScreenManager, false, null, new BackgroundScreen(), new MainMenuScreen());
         }
 
-        public override void Draw(Microsoft.Xna.Framework.GameTime gameTime)
+        public override void Draw(GameTime gameTime)
         {
             // Darken the game behind the popup.
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
