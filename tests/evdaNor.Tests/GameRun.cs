@@ -43,7 +43,7 @@ namespace evdaNor.Tests
             UpdateOrder = 100;
         }
 
-        public static GameRun Play(Func<GameRun, IEnumerable<int>> script, bool trial = true)
+        public static void Play(Func<GameRun, IEnumerable<int>> script, bool trial = true, bool exits = false)
         {
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             // Each run saves into a folder of its own.
@@ -70,7 +70,8 @@ namespace evdaNor.Tests
                     game.Exiting += (s, e) => run.Exited = run.steps != null;
                     game.IsFixedTimeStep = false;
                     game.Run();
-                    return run;
+                    // Either the script ran to its end, or the game exited while the script expected it to.
+                    Assert.Equal(exits, run.Exited);
                 }
             }
             finally
@@ -85,7 +86,7 @@ namespace evdaNor.Tests
         /// <summary>
         /// Set when the game itself exits before the script has finished.
         /// </summary>
-        public bool Exited;
+        bool Exited;
 
         public override void Update(GameTime gameTime)
         {

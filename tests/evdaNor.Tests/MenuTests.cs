@@ -62,8 +62,7 @@ namespace evdaNor.Tests
         [Fact]
         public void ExitAsksFirstThenExitsTheFullGame()
         {
-            GameRun run = GameRun.Play(Exit, trial: false);
-            Assert.True(run.Exited);
+            GameRun.Play(Exit, trial: false, exits: true);
         }
 
         static IEnumerable<int> Exit(GameRun run)

@@ -64,8 +64,7 @@ namespace evdaNor.Tests
         [Fact]
         public void TrialExitGoesThroughTheBuyScreen()
         {
-            GameRun run = GameRun.Play(TrialExit);
-            Assert.True(run.Exited);
+            GameRun.Play(TrialExit, exits: true);
         }
 
         static IEnumerable<int> TrialExit(GameRun run)
