@@ -1,5 +1,6 @@
 // Stand-in for a player's Xbox 360 controller: passes keyboard changes to a VirtualGamePad. Started by the
-// GamerServicesComponent stand-in when no controller is connected.
+// GamerServicesComponent stand-in when no controller is connected. Its keys are ones the game does not read
+// itself (the menus read Enter, Escape, Up and Down), so no key press counts twice.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -7,8 +8,8 @@ namespace Stubs
 {
     public class KeyboardGamePad : GameComponent
     {
-        static readonly Keys[] keys = { Keys.Enter, Keys.Escape, Keys.X, Keys.Y, Keys.Tab, Keys.P, Keys.Up, Keys.Down,
-            Keys.Left, Keys.Right, Keys.Q, Keys.E };
+        static readonly Keys[] keys = { Keys.Space, Keys.Back, Keys.X, Keys.Y, Keys.Tab, Keys.P, Keys.W, Keys.S,
+            Keys.A, Keys.D, Keys.Q, Keys.E };
         static readonly Buttons[] buttons = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.Start,
             Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight, Buttons.LeftShoulder, Buttons.RightShoulder };
 
