@@ -1,6 +1,6 @@
-// Stand-in for a player's Xbox 360 controller: passes keyboard changes to a VirtualGamePad. Started by the
-// GamerServicesComponent stand-in when no controller is connected. Its keys are ones the game does not read
-// itself (the menus read Enter, Escape, Up and Down), so no key press counts twice.
+// Stand-in for a player's Xbox 360 controller: passes keyboard changes to a VirtualGamePad. The launcher in
+// Program.cs adds it to the game. Its keys are ones the game does not read itself (the menus read Enter, Escape,
+// Up and Down), so no key press counts twice.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 

@@ -16,7 +16,6 @@ namespace Stubs
             Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
 
         const string SDL = "libSDL2-2.0.so.0";
-        [DllImport(SDL)] internal static extern int SDL_NumJoysticks();
         [DllImport(SDL)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
         [DllImport(SDL)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(SDL)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Xml.Serialization;
 using evdaNor;
 using evdaNor.Engine;
 using Fort;
@@ -21,9 +22,9 @@ using Xunit;
 namespace evdaNor.Tests
 {
     /// <summary>
-    /// Runs the real game from its start, as Program.Main does, with a script that takes one step
+    /// Runs the real game from its start, as the controller stand-in's launcher does, with a script that takes one step
     /// per frame after the game's own update. The script presses buttons on the virtual controller
-    /// that the Xbox LIVE stand-in attaches, and yields the number of frames to wait.
+    /// that the controller stand-in attaches, and yields the number of frames to wait.
     /// </summary>
     class GameRun : GameComponent
     {
@@ -43,11 +44,13 @@ namespace evdaNor.Tests
             UpdateOrder = 100;
         }
 
-        public static void Play(Func<GameRun, IEnumerable<int>> script, bool trial = true, bool exits = false)
+        /// <param name="keepSave">Plays on with the last run's save folder, as a next start of the game would.</param>
+        public static void Play(Func<GameRun, IEnumerable<int>> script, bool trial = true, bool exits = false, bool keepSave = false)
         {
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             // Each run saves into a folder of its own.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("evdaNor").FullName);
+            if (!keepSave)
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("evdaNor").FullName);
             Guide.SimulateTrialMode = trial;
             MainData.newPlayer();
             MainData.trialModeStatus = false;
@@ -64,7 +67,9 @@ namespace evdaNor.Tests
             {
                 using (Game1 game = new Game1())
                 {
-                    GameRun run = new GameRun(game);
+                    KeyboardGamePad keyboard = new KeyboardGamePad(game);
+                    game.Components.Add(keyboard);
+                    GameRun run = new GameRun(game) { Pad = keyboard.Pad };
                     run.steps = script(run).GetEnumerator();
                     game.Components.Add(run);
                     game.Exiting += (s, e) => run.Exited = run.steps != null;
@@ -90,9 +95,6 @@ namespace evdaNor.Tests
 
         public override void Update(GameTime gameTime)
         {
-            if (Pad == null)
-                Pad = Game.Components.OfType<KeyboardGamePad>().Single().Pad;
-
             if (Fast)
                 Game.SuppressDraw();
 
@@ -111,6 +113,17 @@ namespace evdaNor.Tests
                 steps = null;
                 Game.Exit();
             }
+        }
+
+        /// <summary>
+        /// Writes MainData's values as the player's save, where the save device keeps the game's container.
+        /// </summary>
+        public static void WriteSave()
+        {
+            string folder = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "evdaNor");
+            Directory.CreateDirectory(folder);
+            using (FileStream file = File.Create(Path.Combine(folder, "MainSave.xml")))
+                new XmlSerializer(typeof(SaveData)).Serialize(file, new SaveData());
         }
 
         public ScreenManager Screens

@@ -127,7 +127,7 @@ namespace evdaNor.Tests
         /// <summary>
         /// Moves the cursor right and down by these steps, then presses A.
         /// </summary>
-        static IEnumerable<int> MoveAndPress(GameRun run, int right, int down)
+        internal static IEnumerable<int> MoveAndPress(GameRun run, int right, int down)
         {
             for (int i = 0; i < right; i++)
                 foreach (int f in run.Press(Buttons.DPadRight)) yield return f;

@@ -1,7 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using evdaNor.Menu.Screens;
 using GameStateManagement;
 using Microsoft.Xna.Framework.Input;
@@ -25,12 +22,9 @@ namespace evdaNor.Tests
             Assert.Equal("Nova Remnant", run.Game1.Window.Title);
             Assert.IsType<BackgroundScreen>(run.Screens.GetScreens()[0]);
 
-            // A saved player, in the folder where the save device keeps the game's container.
-            string folder = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "evdaNor");
-            Directory.CreateDirectory(folder);
+            // A saved player.
             MainData.STATS_kills = 42;
-            using (FileStream file = File.Create(Path.Combine(folder, "MainSave.xml")))
-                new XmlSerializer(typeof(SaveData)).Serialize(file, new SaveData());
+            GameRun.WriteSave();
             MainData.newPlayer();
             MainData.hasGameLoaded = false;
 
