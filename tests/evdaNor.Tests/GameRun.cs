@@ -22,9 +22,9 @@ using Xunit;
 namespace evdaNor.Tests
 {
     /// <summary>
-    /// Runs the real game from its start, as the controller stand-in's launcher does, with a script that takes one step
-    /// per frame after the game's own update. The script presses buttons on the virtual controller
-    /// that the controller stand-in attaches, and yields the number of frames to wait.
+    /// Runs the real game from its start, as the controller stand-in's launcher does, with a script
+    /// that takes one step per frame after the game's own update. The script presses buttons on the
+    /// virtual controller that the stand-in attaches, and yields the number of frames to wait.
     /// </summary>
     class GameRun : GameComponent
     {
