@@ -33,8 +33,14 @@ namespace EZFX40.Tests
 		[Fact]
 		public void ContentConstructorLoadsSettingsThenTextureAndBuildsThePool()
 		{
-			ParticleEmitter2D emitter = null;
-			TestGame.Play(game => emitter = new ParticleEmitter2D("Sparks", 3, game.Content));
+			ParticleEmitter2D emitter = null, dotted = null;
+			TestGame.Play(game =>
+			{
+				emitter = new ParticleEmitter2D("Sparks", 3, game.Content);
+				// A texture named with a leading .\ is found in the content folder too.
+				dotted = new ParticleEmitter2D(new ParticleSettings { m_TextureFilename = @".\particle" }, 1);
+				dotted.InitializeAndLoadContent(game.Content);
+			});
 
 			Assert.True(emitter.Initalized);
 			Assert.Equal("particle", emitter.Settings.m_TextureFilename);
@@ -42,6 +48,8 @@ namespace EZFX40.Tests
 			Assert.Equal(emitter.ParticleCount, emitter.FreeParticleCount);
 			// A zero origin is taken from the 16 by 16 texture.
 			Assert.Equal(new Vector2(8, 8), emitter.Settings.m_origin);
+			Assert.Equal("particle", dotted.Settings.m_TextureFilename);
+			Assert.True(dotted.Initalized);
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ namespace evdaNor.Tests
 
             // Start screen, main menu (Levels), level select (level 1), the four tutorial slides; then right two,
             // down two: open the cannon's asteroid and place the cannon; right five: open the enemy's asteroid.
-            StringBuilder keys = new StringBuilder("search --sync --name \"Nova Remnant\" windowfocus --sync %1 sleep 4");
+            StringBuilder keys = new StringBuilder("search --sync --onlyvisible --name \"Nova Remnant\" windowfocus --sync %1 sleep 4");
             foreach (string key in "space:3 space:4 space:5 space space space space:3 d d s s space space d d d d d space".Split(' '))
             {
                 string[] parts = (key + ":0.5").Split(':');

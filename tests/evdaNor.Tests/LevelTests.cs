@@ -209,6 +209,8 @@ namespace evdaNor.Tests
             run.Fast = false;
             foreach (int f in run.Press(Buttons.A)) yield return f;
             Assert.IsType<MainMenuScreen>(run.Screens.GetScreens().Last());
+            // The completed screen goes as the menu comes.
+            foreach (int f in run.Until(() => !run.Has<Menu.Screens.GameCompletedScreen>(), 120)) yield return f;
         }
 
         [Fact]

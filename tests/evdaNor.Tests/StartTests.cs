@@ -37,6 +37,8 @@ namespace evdaNor.Tests
             // The save device is chosen on a later update, then the player's data is loaded.
             Assert.True(MainData.hasGameLoaded);
             Assert.Equal(42, MainData.STATS_kills);
+            // A load that finds the save says so.
+            Assert.True(MainData.loadPlayerData());
         }
     }
 }

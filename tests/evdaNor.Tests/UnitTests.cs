@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using evdaNor.Engine;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace evdaNor.Tests
 {
     /// <summary>
-    /// The turrets, enemies and shots, on the empty top row of a running level one.
+    /// The turrets, enemies and shots, on a running level one, most on its empty top row.
     /// </summary>
     public class UnitTests
     {
@@ -98,6 +99,89 @@ namespace evdaNor.Tests
             yield return 200;
             Assert.True(ball.isProjectileDead());
             Assert.True(Health(e) < health);
+        }
+
+        [Fact]
+        public void BackLaserHurtsOnlyWhatIsInItsBeamAndLightsAMirrorThatTurnsItsOwn()
+        {
+            GameRun.Play(Beams, trial: false);
+        }
+
+        static IEnumerable<int> Beams(GameRun run)
+        {
+            foreach (int f in LevelTests.ToLevelOne(run)) yield return f;
+            Director director = run.Director;
+            director.endTutorial();
+            Mirror mirror = new Mirror(director);
+            run.Place(mirror, 0, 0);
+            run.Place(new BackLaser(director), 9, 0);
+            Changer changer = new Changer(director);
+            director.spawnEnemey(changer, 6, 0);
+            run.Fast = true;
+
+            // The beam stops at the changer and hurts it; hit, the changer jumps to the next row,
+            // out of the beam, which goes on to the mirror and hurts it no more.
+            foreach (int f in run.Until(() => changer.getRow() == 1)) yield return f;
+            int health = Health(changer);
+            yield return 1000;
+            Assert.Equal(health, Health(changer));
+
+            // The lit mirror sends its own beam down; turned once that beam has run its full
+            // length, the beam follows the new angle.
+            Laser beam = (Laser)GameRun.Field(mirror, "laser");
+            Func<Vector2> from = () => (Vector2)GameRun.Field(beam, "position");
+            foreach (int f in run.Until(() => Vector2.Distance(((Laser.Finder)GameRun.Field(beam, "finder")).finderPosition, from()) > 1300, 100)) yield return f;
+            for (int i = 0; i < 5; i++)
+            {
+                mirror.moveAngleLeft();
+                yield return 0;
+            }
+            float angle = (float)GameRun.Field(mirror, "angle");
+            for (int i = 0; i < 10; i++)
+            {
+                yield return 0;
+                Vector2 to = (Vector2)GameRun.Field(beam, "targetPosition") - from();
+                if ((bool)GameRun.Field(beam, "isOn"))
+                    Assert.Equal(MathHelper.PiOver2 + angle, (float)Math.Atan2(to.Y, to.X), 0.005f);
+            }
+        }
+
+        [Fact]
+        public void BattleShipCarrierAndItsPodsDrawTheirJetFlames()
+        {
+            GameRun.Play(Flames, trial: false);
+        }
+
+        static IEnumerable<int> Flames(GameRun run)
+        {
+            foreach (int f in LevelTests.ToLevelOne(run)) yield return f;
+            Director director = run.Director;
+            director.endTutorial();
+            director.spawnEnemey(new BattleShip(director), 2, 0);
+            director.spawnEnemey(new Carrier(director), 4, 3);
+            yield return 10;
+            Assert.Equal(4, director.getEnemys().Count);
+
+            // Each ship drawn alone shows its flame at the jet, 32 px into the hull, and the plain
+            // hull further in.
+            GraphicsDevice device = run.Game1.GraphicsDevice;
+            using (RenderTarget2D target = new RenderTarget2D(device, 1280, 720))
+            using (SpriteBatch batch = new SpriteBatch(device))
+            {
+                Color[] pixels = new Color[1280 * 720];
+                foreach (Enemy e in director.getEnemys())
+                {
+                    device.SetRenderTarget(target);
+                    device.Clear(Color.Transparent);
+                    batch.Begin();
+                    e.draw(batch);
+                    batch.End();
+                    device.SetRenderTarget(null);
+                    target.GetData(pixels);
+                    int x = (int)e.getPosition().X, y = (int)e.getPosition().Y;
+                    Assert.NotEqual(pixels[(y + 65) * 1280 + x + 65], pixels[(y + 32) * 1280 + x + 32]);
+                }
+            }
         }
     }
 }

@@ -79,6 +79,7 @@ namespace EZFX_40.EZFX2D
 				m_scale = scale;
 				m_scaleDecay = scaleDecay;
 				m_rotationSpeed = rotationSpeed;
+				m_normalizedLifetime = 0.0f;
 
 				//set color
 				GetCurrentLifeValueColor(ref m_color, ref m_settings);
@@ -93,7 +94,6 @@ namespace EZFX_40.EZFX2D
 				// The rotation is randomised a second time, so the earlier value is discarded.
 				m_rotation = Shared.RandomF(0, MathHelper.Pi * 2);
 				m_active = true;
-				m_normalizedLifetime = 0.0f;
 			}
 			catch(Exception ex)
 			{

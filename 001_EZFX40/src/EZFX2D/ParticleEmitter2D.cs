@@ -194,9 +194,9 @@ namespace EZFX_40.EZFX2D
                 //This is necessary becasue XNA will not find this resource with stupid hardpaths like this.
                 if (Settings.m_TextureFilename.StartsWith(@".\"))
                 {
-                    // Substring(1) removes only the leading dot. A path of .\fx\spark becomes
-                    // \fx\spark.
-                    Settings.m_TextureFilename = Settings.m_TextureFilename.Substring(1, Settings.m_TextureFilename.Length - 1);
+                    // Substring(2) removes the leading dot and backslash. A path of .\fx\spark becomes
+                    // fx\spark.
+                    Settings.m_TextureFilename = Settings.m_TextureFilename.Substring(2, Settings.m_TextureFilename.Length - 2);
                 }
 
                 // The texture is loaded before the pool is built, and the origin is then derived
@@ -432,17 +432,15 @@ namespace EZFX_40.EZFX2D
             {
                 for (int counter = 0; counter < instancesPerFrame; counter++)
                 {
-                    // origin is reassigned, so each instance starts from the point the previous
-                    // instance produced rather than from the caller's origin.
-                    origin = Shared.GetRandomPositionOnCircle(radius, origin);
+                    Vector2 spawnPoint = Shared.GetRandomPositionOnCircle(radius, origin);
                     // m_rotationAngle is a single field shared by every rotating spawn method. It
                     // keeps growing across calls and frames, so mixing rotating shapes on one
                     // emitter advances one common sweep.
                     m_rotationAngle += MathHelper.ToRadians(rotationSpeed);
-                    origin = Shared.CalculateDestinationFromOriginForVelocityAndDistance(origin, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
+                    spawnPoint = Shared.CalculateDestinationFromOriginForVelocityAndDistance(spawnPoint, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
 
                     int numParticles = Shared.Random.Next(m_settings.m_minNumParticles, m_settings.m_maxNumParticles);
-                    InitParticles(numParticles, origin);
+                    InitParticles(numParticles, spawnPoint);
                 }
             }
 

@@ -173,7 +173,7 @@ namespace GameStateManagement
                 // drawn frame on.
                 if (portal == null)
                 {
-                    ContentManager content = new ContentManager(ScreenManager.Game.Services, "Content");
+                    ContentManager content = ScreenManager.Game.Content;
                     portal = content.Load<Texture2D>("Menu\\LoadingIcon");
                 }
                 else

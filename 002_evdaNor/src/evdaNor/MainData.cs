@@ -442,9 +442,8 @@ namespace evdaNor
         {
             TimeSpan span = TimeSpan.FromSeconds(seconds);
 
-            // Hours come from the TimeSpan hours part, so whole days drop out: 90061 seconds shows
-            // as 01h:01m:01s.
-            string value = string.Format("{0:D2}h:{1:D2}m:{2:D2}s", span.Hours, span.Minutes, span.Seconds);
+            // Hours are the total hours, so whole days count: 90061 seconds shows as 25h:01m:01s.
+            string value = string.Format("{0:D2}h:{1:D2}m:{2:D2}s", (int)span.TotalHours, span.Minutes, span.Seconds);
 
             return value;
         }
@@ -485,9 +484,7 @@ namespace evdaNor
                 return false;
             }
 
-            // This returns false on success too, so callers can tell the load worked only by
-            // reading hasGameLoaded.
-            return false;
+            return true;
         }
 
         private static void DeserializeTest(Stream stream)

@@ -143,6 +143,7 @@ namespace evdaNor.Engine
             {
                 chargeColor = Color.White;
                 chargeCounter = 0;
+                chargeRectangle.X = 0;
                 chargeRectangle.Height = 70;
                 chargeRectangle.Width = 70;
             }

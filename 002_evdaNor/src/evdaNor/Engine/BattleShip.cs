@@ -65,8 +65,9 @@ namespace evdaNor.Engine
                 spriteBatch.Draw(texture, position, null, Color.White,
                     0, new Vector2(0f, 0f), 1f, SpriteEffects.FlipHorizontally, 1f);
 
-            // Drawn after the hull so the force field sits on top.
+            // Drawn after the hull so the force field sits on top, then the flame.
             drawForceField(spriteBatch);
+            flameJet.Draw(ref spriteBatch);
         }
     }
 }

@@ -146,6 +146,8 @@ namespace evdaNor.Engine
             }
 
             drawForceField(spriteBatch);
+
+            flameJet.Draw(ref spriteBatch);
         }
 
         /// <summary>

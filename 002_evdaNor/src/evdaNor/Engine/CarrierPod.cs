@@ -114,6 +114,7 @@ namespace evdaNor.Engine
                 spriteBatch.Draw(texture, position, null, Color.White, 0, new Vector2(0f, 0f), 1, SpriteEffects.FlipHorizontally, 1);
             }
             drawForceField(spriteBatch);
+            flameJet.Draw(ref spriteBatch);
         }
     }
 }

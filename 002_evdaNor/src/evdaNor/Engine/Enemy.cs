@@ -261,7 +261,7 @@ namespace evdaNor.Engine
             shieldCounter = 0;
             // Colour tracks remaining health. At 3 of 5, n = 0.6 gives R 97 and G, B 153. Near
             // zero health it turns red.
-            float n = (float)health / (float)healthMax;
+            float n = MathHelper.Clamp((float)health / (float)healthMax, 0f, 1f);
             shieldColor.R = (byte)(250 - (n * 255));
             shieldColor.B = (byte)(n * 255);
             shieldColor.G = (byte)(n * 255);

@@ -98,13 +98,13 @@ namespace evdaNor.Engine
         {
             // The bounce direction goes straight to send(), so it does not get the 90 degree
             // offset that the constructors and setPosition() add.
+            position = p;
             maxFinder.send(p, angle);
             finder.isIdle = true;//so it doesnt move
 
             Vector2 distance = new Vector2();
 
-            // The finder is stepped until it lies maxDistance from position, not from p, so the
-            // loop ends when the reflected ray is 1300 units from the laser's own origin.
+            // The finder is stepped until it lies maxDistance from the bounce point p.
             do
             {
                 maxFinder.update();
@@ -113,6 +113,8 @@ namespace evdaNor.Engine
                 distance = getDistance(position, maxFinder.finderPosition);
             }
             while (distance.Length() < maxDistance);
+
+            targetPosition = maxFinder.finderPosition;
         }
 
         /// <summary>
@@ -182,16 +184,18 @@ namespace evdaNor.Engine
         public void update()
         {
             // Damage runs every update, even between finder rescans, so an enemy found earlier
-            // keeps taking damage until position or angle changes and clears it.
+            // keeps taking damage until the finder is relaunched or position or angle changes.
             damageEnemy();//this checks our laser for damage
 
             #region This sets a time limit to when the laser will update
             // The finder is relaunched from the muzzle about every 51 updates, which lets the beam
-            // shorten again onto an enemy that moved into its path.
+            // shorten again onto an enemy that moved into its path, and drops the enemy that may
+            // have moved out of it.
             if (counter > limit)
             {
                 //updates
                 finder.send(position, angle);
+                enemy = null;
 
                 counter = 0;
             }
@@ -204,7 +208,7 @@ namespace evdaNor.Engine
             checkCollisions(finder);
             #endregion
             //this stops checking if the distance is past the maxDistance
-            if (getDistance(position, finder.finderPosition).Length() > maxDistance)
+            if (!finder.isIdle && getDistance(position, finder.finderPosition).Length() > maxDistance)
             {
                 targetPosition = finder.finderPosition;
                 finder.isIdle = true;

@@ -333,7 +333,6 @@ namespace evdaNor.Engine
         private Enemy getEnemy()
         {
             Enemy e = null;
-            enemys--;
 
             // From level 5, the first mob placed in a round is always the single carrier.
             if (carrierCount > 0)
@@ -403,7 +402,11 @@ namespace evdaNor.Engine
                    
                 }
             }
-            
+
+            // Only a placed mob is taken from the budget; a capped type that came back null is
+            // rolled again by the caller.
+            if (e != null)
+                enemys--;
             return e;
         }
 

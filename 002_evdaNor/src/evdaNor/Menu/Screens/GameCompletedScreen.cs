@@ -158,6 +158,7 @@ namespace evdaNor.Menu.Screens
             if (starDisplay == MainData.getTotalStars())
             {
                 MainData.soundBank.PlayCue("Accept");
+                ExitScreen();
                 ScreenManager.AddScreen(new BackgroundScreen(), MainData.controllingPlayer);
                 ScreenManager.AddScreen(new MainMenuScreen(), MainData.controllingPlayer);
 

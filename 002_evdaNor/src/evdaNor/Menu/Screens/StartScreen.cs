@@ -128,7 +128,7 @@ namespace evdaNor.Menu.Screens
                     break;
                 }
             }
-            if (Keyboard.GetState().IsKeyDown(Keys.Enter))
+            if (!selected && Keyboard.GetState().IsKeyDown(Keys.Enter))
             {
 
                 startGame();
