@@ -11,7 +11,7 @@ namespace EZFX40.Tests
 		public void ExampleStartsAndKeepsEmitting()
 		{
 			// The example is built beside this project, in the same configuration.
-			string folder = AppContext.BaseDirectory.Replace(Path.Combine("tests", "EZFX40.Tests"), Path.Combine("001_EZFX40", "Example"));
+			string folder = AppContext.BaseDirectory.Replace(Path.Combine("tests", "EZFX40.Tests"), Path.Combine("EZFX40", "Example"));
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(folder, "EZFXExample.dll")) { WorkingDirectory = folder };
 
 			using (Process example = Process.Start(info))
