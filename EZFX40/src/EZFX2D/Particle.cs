@@ -61,7 +61,7 @@ namespace EZFX_40.EZFX2D
 		/// <summary>
 		/// Initializes the particle using the settings provided
 		/// </summary>
-		public void Initialize(Vector2 position, float speed, float lifetime, float scale, float scaleDecay, float rotationSpeed, ref ParticleSettings m_settings)
+		public void Initialize(Vector2 position, float speed, float lifetime, float scale, float scaleDecay, float rotationSpeed, ref ParticleSettings settings)
 		{
 			try
 			{
@@ -82,17 +82,17 @@ namespace EZFX_40.EZFX2D
 				m_normalizedLifetime = 0.0f;
 
 				//set color
-				GetCurrentLifeValueColor(ref m_color, ref m_settings);
+				GetCurrentLifeValueColor(ref m_color, ref settings);
 
 				//rotation
-				m_rotation = Shared.RandomF(0, MathHelper.Pi * 2);
+				m_rotation = Shared.RandomF(0, MathHelper.TwoPi);
 				
 				m_position = position;
 				m_lifetime = lifetime;
 				m_speed = speed;
 				m_timeSinceStart = 0.0f;
 				// The rotation is randomised a second time, so the earlier value is discarded.
-				m_rotation = Shared.RandomF(0, MathHelper.Pi * 2);
+				m_rotation = Shared.RandomF(0, MathHelper.TwoPi);
 				m_active = true;
 			}
 			catch(Exception ex)
@@ -105,8 +105,8 @@ namespace EZFX_40.EZFX2D
 		/// Updates the particle in regard to world settings
 		/// </summary>
 		/// <param name="dt">Delta Time</param>
-		/// <param name="m_settings">Settings of the effect this particle belongs to</param>
-		public void Update(float dt, ref ParticleSettings m_settings)
+		/// <param name="settings">Settings of the effect this particle belongs to</param>
+		public void Update(float dt, ref ParticleSettings settings)
 		{
 			try
 			{
@@ -138,7 +138,7 @@ namespace EZFX_40.EZFX2D
 				}
 
 				//update color over life
-				GetCurrentLifeValueColor(ref m_color, ref m_settings);
+				GetCurrentLifeValueColor(ref m_color, ref settings);
 			}
 			catch (Exception ex)
 			{
@@ -171,32 +171,32 @@ namespace EZFX_40.EZFX2D
 		/// <summary>
 		/// Gets the current color value of the particle in percentage.  No value less than 0 and no greater than 255
 		/// </summary>
-		internal void GetCurrentLifeValueColor(ref Color color, ref ParticleSettings m_settings)
+		internal void GetCurrentLifeValueColor(ref Color color, ref ParticleSettings settings)
 		{
 			// Loops to the longest of the three arrays; each channel is guarded by its own length.
 			// A channel keeps its previous value until one of its keys is passed.
-			for (int i = 0; i < m_settings.m_Red.Length || i < m_settings.m_Green.Length ||  i < m_settings.m_Blue.Length; i++)
+			for (int i = 0; i < settings.m_Red.Length || i < settings.m_Green.Length ||  i < settings.m_Blue.Length; i++)
 			{
-				if (i < m_settings.m_Red.Length && m_normalizedLifetime > m_settings.m_Red[i].X)
+				if (i < settings.m_Red.Length && m_normalizedLifetime > settings.m_Red[i].X)
 				{
 					// The cast truncates and does not clamp, so values outside 0..255 wrap around.
-					color.R = (Byte)m_settings.m_Red[i].Y;
+					color.R = (Byte)settings.m_Red[i].Y;
 				}
 
-				if (i < m_settings.m_Green.Length && m_normalizedLifetime > m_settings.m_Green[i].X)
+				if (i < settings.m_Green.Length && m_normalizedLifetime > settings.m_Green[i].X)
 				{
-					color.G = (Byte)m_settings.m_Green[i].Y;
+					color.G = (Byte)settings.m_Green[i].Y;
 				}
 
-				if (i < m_settings.m_Blue.Length && m_normalizedLifetime > m_settings.m_Blue[i].X)
+				if (i < settings.m_Blue.Length && m_normalizedLifetime > settings.m_Blue[i].X)
 				{
-					color.B = (Byte)m_settings.m_Blue[i].Y;
+					color.B = (Byte)settings.m_Blue[i].Y;
 				}
 
 			}
 
 			//slowly fade this out over life
-			color.A = (Byte)(m_settings.m_Alpha * (1.0f - m_normalizedLifetime) * 255.0f);
+			color.A = (Byte)(settings.m_Alpha * (1.0f - m_normalizedLifetime) * 255.0f);
 		}
 
 

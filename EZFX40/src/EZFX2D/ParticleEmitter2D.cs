@@ -423,9 +423,9 @@ namespace EZFX_40.EZFX2D
                 }
             }
 
-            public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float originOffset, float distanceFromOrigin)
+            public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float radius, float distanceFromOrigin)
             {
-                AddParticlesAboutRotatingCircle(origin, rotationSpeed, originOffset, distanceFromOrigin, 1);
+                AddParticlesAboutRotatingCircle(origin, rotationSpeed, radius, distanceFromOrigin, 1);
             }
 
             public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float radius, float distanceFromOrigin, int instancesPerFrame)
@@ -453,14 +453,14 @@ namespace EZFX_40.EZFX2D
             {
                 for (int counter = 0; counter < instancesPerFrame; counter++)
                 {
-                    Vector2 origin = Shared.GetRandomPositionWithinRectangle(rectangle);
+                    Vector2 spawnPoint = Shared.GetRandomPositionWithinRectangle(rectangle);
                     // The angle is in radians and is never wrapped. Each call adds rotationSpeed
                     // degrees converted to radians.
                     m_rotationAngle += MathHelper.ToRadians(rotationSpeed);
-                    origin = Shared.CalculateDestinationFromOriginForVelocityAndDistance(origin, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
+                    spawnPoint = Shared.CalculateDestinationFromOriginForVelocityAndDistance(spawnPoint, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
 
                     int numParticles = Shared.Random.Next(m_settings.m_minNumParticles, m_settings.m_maxNumParticles);
-                    InitParticles(numParticles, origin);
+                    InitParticles(numParticles, spawnPoint);
                 }
             }
 
@@ -482,13 +482,13 @@ namespace EZFX_40.EZFX2D
                         p3 = Shared.CalculateOffsetDestinationFromOriginByRotation(p1, p3, rotationSpeed);
                     }
 
-                    Vector2 origin = Shared.GetRandomPositionOnTriangle(p1, p2, p3);
+                    Vector2 spawnPoint = Shared.GetRandomPositionOnTriangle(p1, p2, p3);
                     // The same shared angle also advances here, by incrementInDegrees.
                     m_rotationAngle += MathHelper.ToRadians(incrementInDegrees);
-                    origin = Shared.CalculateDestinationFromOriginForVelocityAndDistance(origin, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
+                    spawnPoint = Shared.CalculateDestinationFromOriginForVelocityAndDistance(spawnPoint, Shared.CalculateVelocityFromAngle(m_rotationAngle), distanceFromOrigin);
 
                     int numParticles = Shared.Random.Next(m_settings.m_minNumParticles, m_settings.m_maxNumParticles);
-                    InitParticles(numParticles, origin);
+                    InitParticles(numParticles, spawnPoint);
                 }
             }
 
@@ -501,7 +501,7 @@ namespace EZFX_40.EZFX2D
             private void InitializeParticle(ref Particle p, Vector2 where)
             {
                 //Randomly calculate the velocity, based upon the random range for velocity.
-                float velocity = Shared.RandomF((float)m_settings.m_minSpeed, (float)m_settings.m_maxSpeed);
+                float speed = Shared.RandomF(m_settings.m_minSpeed, m_settings.m_maxSpeed);
 
                 //Randomly calculate the lifespan of a particle based upon it's random range for a life span.
                 float life = Shared.RandomF(m_settings.m_minLifetime, m_settings.m_maxLifetime);
@@ -513,7 +513,7 @@ namespace EZFX_40.EZFX2D
                 //Randomly calculate the rotation speed of the particle based upon the random range for rotation.
                 float rotationSpeed = Shared.RandomF(m_settings.m_minRotationSpeed, m_settings.m_maxRotationSpeed);
 
-                p.Initialize(where, velocity, life, scale, scaleDecay, rotationSpeed, ref m_settings);
+                p.Initialize(where, speed, life, scale, scaleDecay, rotationSpeed, ref m_settings);
             }
 
             private Vector2 PickRandomDirection(float randomizeIntensity)
@@ -545,13 +545,13 @@ namespace EZFX_40.EZFX2D
                     angle = Math.Atan2(particle.m_velocity.Y, particle.m_velocity.X);                   
                     angle = Shared.RandomD(angle - deviation, angle + deviation);
 
-                    if (angle > (MathHelper.Pi * 2.0f))
+                    if (angle > mTwoPI)
                     {
-                       angle -= (MathHelper.Pi * 2.0f);
+                       angle -= mTwoPI;
                     }
                     else if (angle < 0)
                     {
-                       angle += (MathHelper.Pi * 2.0f);
+                       angle += mTwoPI;
                     }
 
                     Vector2 direction = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));

@@ -19,7 +19,7 @@ namespace EZFX_40.EZFX2D
   ///  }
   /// </code>
 	/// </remarks>
-	/// <seealso cref="ParticleEngine2D"/>
+	/// <seealso cref="ParticleEmitter2D"/>
   public class ParticleEmitter2DComponent : DrawableGameComponent
   {
     #region Members
@@ -343,27 +343,24 @@ namespace EZFX_40.EZFX2D
     /// Causes the emitter to create a new wave of particles around the 360 degree radius of a dynamically rotating circle
     /// </summary>
     /// <param name="origin">The center of the circle in world space</param>
-    /// <param name="rotationSpeed">The speed of rotation in radians per second</param>
-    /// <param name="originOffset">The offset of the circle from the world origin</param>
-    /// <param name="distanceFromOrigin">The radius of the circle from the original center</param>
-    public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float originOffset, float distanceFromOrigin)
+    /// <param name="rotationSpeed">Degrees the rotation advances for each instance</param>
+    /// <param name="radius">The radius of the circle</param>
+    /// <param name="distanceFromOrigin">How far each point is pushed out along the rotating angle</param>
+    public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float radius, float distanceFromOrigin)
     {
-      // The third argument is passed on as the radius in the longer overload.
-      AddParticlesAboutRotatingCircle(origin, rotationSpeed, originOffset, distanceFromOrigin, 1);
+      AddParticlesAboutRotatingCircle(origin, rotationSpeed, radius, distanceFromOrigin, 1);
     }
 
     /// <summary>
     /// Causes the emitter to create a new wave of particles around the 360 degree radius of a dynamically rotating circle
     /// </summary>
     /// <param name="origin">The center of the circle in world space</param>
-    /// <param name="rotationSpeed">The speed of rotation in radians per second</param>
-    /// <param name="radius">The offset of the circle from the world origin</param>
-    /// <param name="distanceFromOrigin">The radius of the circle from the original center</param>
+    /// <param name="rotationSpeed">Degrees the rotation advances for each instance</param>
+    /// <param name="radius">The radius of the circle</param>
+    /// <param name="distanceFromOrigin">How far each point is pushed out along the rotating angle</param>
     /// <param name="instancesPerFrame">Number of particle effect instances per wave</param>
     public void AddParticlesAboutRotatingCircle(Vector2 origin, float rotationSpeed, float radius, float distanceFromOrigin, Int32 instancesPerFrame)
     {
-      // rotationSpeed is in radians per second, while the static shapes take their rotation in
-      // degrees.
       if (m_ParticleEmitter2DBase != null)
       {
         // The emitter keeps these values so the circle can rotate each update.
@@ -375,7 +372,7 @@ namespace EZFX_40.EZFX2D
     /// Causes the emitter to create a new wave of particles around the whole outline of a rectangle that dynamically rotates about the origin of the containing context
     /// </summary>
     /// <param name="rectangle">Rectangle to rotate</param>
-    /// <param name="rotationSpeed">The speed of rotation in radians/second</param>
+    /// <param name="rotationSpeed">Degrees the rotation advances for each instance</param>
     /// <param name="distanceFromOrigin">distance from the center of the world</param>
     public void AddParticlesAboutRotatingRectangle(Rectangle rectangle, float rotationSpeed, float distanceFromOrigin)
     {
@@ -386,7 +383,7 @@ namespace EZFX_40.EZFX2D
     /// Causes the emitter to create a new wave of particles around the whole outline of a rectangle that dynamically rotates about the origin of the containing context
     /// </summary>
     /// <param name="rectangle">Rectangle to rotate</param>
-    /// <param name="rotationSpeed">The speed of rotation in radians/second</param>
+    /// <param name="rotationSpeed">Degrees the rotation advances for each instance</param>
     /// <param name="distanceFromOrigin">distance from the center of the world</param>
     /// <param name="instancesPerFrame">Number of particle effect instances per wave</param>
     public void AddParticlesAboutRotatingRectangle(Rectangle rectangle, float rotationSpeed, float distanceFromOrigin, Int32 instancesPerFrame)
@@ -405,7 +402,7 @@ namespace EZFX_40.EZFX2D
     /// <param name="p1">First point in world space</param>
     /// <param name="p2">Second point in world space</param>
     /// <param name="p3">Third point in world space</param>
-    /// <param name="rotationSpeed">Speed at which the triangle is rotated per second</param>
+    /// <param name="rotationSpeed">Degrees the triangle turns about p1 for each instance</param>
     /// <param name="incrementInDegrees">incrementInDegrees</param>
     /// <param name="distanceFromOrigin">distanceFromOrigin</param>
     public void AddParticlesAboutRotatingTriangle(Vector2 p1, Vector2 p2, Vector2 p3, float rotationSpeed, float incrementInDegrees, float distanceFromOrigin)
@@ -420,7 +417,7 @@ namespace EZFX_40.EZFX2D
     /// <param name="p1">First point in world space</param>
     /// <param name="p2">Second point in world space</param>
     /// <param name="p3">Third point in world space</param>
-    /// <param name="rotationSpeed">Speed at which the triangle is rotated per second</param>
+    /// <param name="rotationSpeed">Degrees the triangle turns about p1 for each instance</param>
     /// <param name="incrementInDegrees">incrementInDegrees</param>
     /// <param name="distanceFromOrigin">distanceFromOrigin</param>
     /// <param name="instancesPerFrame">Number of particle effect instances per wave</param>

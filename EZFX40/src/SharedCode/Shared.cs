@@ -124,9 +124,7 @@ namespace EZFX_40.SharedCode
 			var min = (Int32)(minValue * 100);
 			var max = (Int32)(maxValue * 100);
 
-			var value = m_Random.Next(min, max);
-
-			return (Single)value * 0.01f;
+			return m_Random.Next(min, max) * 0.01f;
 		}
 
 	
@@ -142,7 +140,7 @@ namespace EZFX_40.SharedCode
 			int min = (Int32)(minValue * 100);
 			int max = (Int32)(maxValue * 100);
 
-			result = (Single) m_Random.Next(min, max) * 0.01f;
+			result = m_Random.Next(min, max) * 0.01f;
 		}
 
 		/// <summary>
@@ -155,7 +153,7 @@ namespace EZFX_40.SharedCode
 		{
 			// Works in hundredths as RandomF does, so a range narrower than 0.01 always returns
 			// min.
-			return (Double)m_Random.Next((Int32)(minValue * 100), (Int32)(maxValue * 100)) * 0.01;
+			return m_Random.Next((Int32)(minValue * 100), (Int32)(maxValue * 100)) * 0.01;
 		}
 
 		/// <summary>
@@ -185,7 +183,7 @@ namespace EZFX_40.SharedCode
 		{
 			// Zero angle points up, since y uses −cos and screen y grows downward; the angle then
 			// sweeps clockwise.
-			float angle = RandomF(0, MathHelper.Pi * 2);
+			float angle = RandomF(0, MathHelper.TwoPi);
 			return new Vector2((float)(origin.X + (radius * Math.Sin(angle))), (float)(origin.Y + (radius * -Math.Cos(angle))));
 		}
 
@@ -197,7 +195,7 @@ namespace EZFX_40.SharedCode
 		/// <returns>A new position within the circle</returns>
 		public static Vector2 GetRandomPositionWithinCircle(float radius, Vector2 origin)
 		{
-			float angle = RandomF(0, MathHelper.Pi * 2);
+			float angle = RandomF(0, MathHelper.TwoPi);
 			// Picks a random point on the radius toward the edge point, so density is higher near
 			// the centre.
 			return GetRandomPositionBetweenTwoPoints(origin, new Vector2((float)(origin.X + (radius * Math.Sin(angle))), (float)(origin.Y + (radius * -Math.Cos(angle)))));
@@ -283,13 +281,13 @@ namespace EZFX_40.SharedCode
 		{
 			// Next(1, 100) gives 1..99, so the point never lands exactly on start or end; for
 			// example lerp 0.25 is a quarter of the way along.
-			float lerp = (float)Random.Next(1, 100) * 0.01f;
+			float lerp = Random.Next(1, 100) * 0.01f;
 
-			Vector2 workingVelocity, newVelocity;
+			Vector2 line, offset;
 
-			Vector2.Subtract(ref end, ref start, out workingVelocity);
-			Vector2.Multiply(ref workingVelocity, lerp, out newVelocity);
-			Vector2.Add(ref start, ref newVelocity, out result);
+			Vector2.Subtract(ref end, ref start, out line);
+			Vector2.Multiply(ref line, lerp, out offset);
+			Vector2.Add(ref start, ref offset, out result);
 		}
 
 		/// <summary>
@@ -364,8 +362,8 @@ namespace EZFX_40.SharedCode
 
 			// The rotation keeps the distance to the origin; for example (1,0) about the origin by
 			// 90 degrees gives (0,1). The constant converts degrees to radians (π/180).
-			double angle = Math.Atan2((double)direction.Y, (double)direction.X);
-			angle += 0.017453292519943295 * (double)rotationInDegrees;
+			double angle = Math.Atan2(direction.Y, direction.X);
+			angle += 0.017453292519943295 * rotationInDegrees;
 
 			return origin + (new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * (direction.Length()));
 		}
