@@ -39,9 +39,9 @@ namespace Stubs
         /// <summary>value as GamePadState reports it: sticks -1..1 (up is +Y), triggers 0..1.</summary>
         public void SetAxis(Axis axis, float value)
         {
-            int raw = axis >= Axis.LeftTrigger ? (int)(value * 65535) - 32768
-                : (int)((axis == Axis.LeftY || axis == Axis.RightY ? -value : value) * 32767);
-            SDL_JoystickSetVirtualAxis(m_joystick, (int)axis, (short)Math.Clamp(raw, -32768, 32767));
+            int raw = axis >= Axis.LeftTrigger ? (int)(value * ushort.MaxValue) + short.MinValue
+                : (int)((axis == Axis.LeftY || axis == Axis.RightY ? -value : value) * short.MaxValue);
+            SDL_JoystickSetVirtualAxis(m_joystick, (int)axis, (short)Math.Clamp(raw, short.MinValue, short.MaxValue));
         }
     }
 }
