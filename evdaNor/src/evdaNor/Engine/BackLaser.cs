@@ -54,7 +54,7 @@ namespace evdaNor.Engine
             if (laser == null)
             {
                 // The beam starts 35 px right of and below the turret's position.
-                Vector2 p = new Vector2((float)position.X + 35, (float)position.Y + 35);
+                Vector2 p = new Vector2(position.X + 35, position.Y + 35);
                 // An angle of 180 degrees points the beam toward decreasing X.
                 laser = new Laser(p, MathHelper.ToRadians(180), director);
                 laser.load(director.getContent());
@@ -70,7 +70,7 @@ namespace evdaNor.Engine
            
             // gunTimer only cycles here and fires nothing. From 0 at reloadSpeed 3 it passes 400
             // after 134 updates.
-            if (gunTimer >= g)
+            if (gunTimer >= gunLimit)
             {
                 gunTimer = 0;
             }
@@ -134,7 +134,7 @@ namespace evdaNor.Engine
             if (chargeCounter <= chargeLimit)
             {
                 chargeRectangle.Height = 70;
-                float percent = (float)chargeCounter / (float)chargeLimit;
+                float percent = (float)chargeCounter / chargeLimit;
                 chargeRectangle.Width = (int)(charge.Width * (1f - percent));
                 chargeRectangle.X = (int)(charge.Width * percent);
                 chargeColor.A = (byte)((1f - percent) * 255);

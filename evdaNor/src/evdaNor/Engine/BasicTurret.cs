@@ -8,7 +8,7 @@ namespace evdaNor.Engine
 {
     /// <summary>
     /// The cannon fires a PlasmaBall with a sound cue and draws a charge bar that fills as gunTimer
-    /// approaches g.
+    /// approaches gunLimit.
     /// </summary>
     class BasicTurret : Turret
     {
@@ -59,7 +59,7 @@ namespace evdaNor.Engine
 
         public override void update()
         {
-            if (gunTimer >= g)
+            if (gunTimer >= gunLimit)
             {
                 firePlasma();
             }
@@ -76,14 +76,7 @@ namespace evdaNor.Engine
 
         private void firePlasma()
         {
-            bool fire = false;
             if (isEnemyThere())
-            {
-
-                fire = true;
-            }
-
-            if (fire == true)
             {
                 MainData.soundBank.PlayCue("BasicTurretFire");
                 PlasmaBall n = new PlasmaBall(director, position);
@@ -98,10 +91,10 @@ namespace evdaNor.Engine
             // Example: gunTimer 200 of 400 gives 0.5. With a 110 px wide charge texture, the bar
             // is (110 - 10) * 0.5 = 50 px. Right after firing the width is 0, and from the initial
             // 6000 it is a full 70.
-            if (gunTimer <= g)
+            if (gunTimer <= gunLimit)
             {
                 chargeRectangle.Height = 70;
-                float percent = (float)gunTimer / (float)g;
+                float percent = (float)gunTimer / gunLimit;
                 chargeRectangle.Width = (int)((charge.Width - 10) * percent);
             }
             else

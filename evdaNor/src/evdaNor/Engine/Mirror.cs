@@ -25,7 +25,6 @@ namespace evdaNor.Engine
         bool activated;
         Color color = Color.White;
         Vector2 origin = new Vector2(35, 35);
-        Rectangle hitBox = new Rectangle();
         #endregion
 
         #region methods
@@ -45,7 +44,6 @@ namespace evdaNor.Engine
             // Later updates reuse it.
             if (laser == null) 
             {
-                Vector2 laserPosition = new Vector2(position.X + 35, position.Y + 35);
                 laser = new Laser(position, MathHelper.ToRadians(180), director, this);
                 laser.load(director.getContent());
                 //add the laser to director;

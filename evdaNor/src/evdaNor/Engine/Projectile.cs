@@ -27,9 +27,9 @@ namespace evdaNor.Engine
 
         protected int power = 1;
 
-        private int cCounter = 0;
+        private int collisionCounter = 0;
 
-        private int cLimit = 10;
+        private int collisionLimit = 10;
 
         public Projectile(Director d, Vector2 p)
         {
@@ -90,17 +90,17 @@ namespace evdaNor.Engine
         {
             // Collisions are checked every 12th update. The projectile covers 5.4 * 12 = 64.8 px
             // between checks.
-            if (cCounter > cLimit)
+            if (collisionCounter > collisionLimit)
             {
-                cCounter = 0;
-                foreach (Enemy temp in director.getEnemys())
+                collisionCounter = 0;
+                foreach (Enemy enemy in director.getEnemys())
                 {
                     // Enemies that are not attackable are passed through.
-                    if (temp.isAttackable() == true)
+                    if (enemy.isAttackable() == true)
                     {
-                        if (temp.getHitBox().Intersects(hitBox))
+                        if (enemy.getHitBox().Intersects(hitBox))
                         {
-                            hit(temp);
+                            hit(enemy);
 
                             // At most one enemy is hit per check.
                             break;
@@ -111,7 +111,7 @@ namespace evdaNor.Engine
             }
             else
             {
-                cCounter++;
+                collisionCounter++;
             }
         }
 

@@ -10,7 +10,7 @@ namespace evdaNor.Engine
 {
     /// <summary>
     /// Turret that fires a homing rocket at the first non-portal enemy each time the reload timer
-    /// reaches g.
+    /// reaches gunLimit.
     /// </summary>
     class RocketTurret : Turret
     {
@@ -39,7 +39,7 @@ namespace evdaNor.Engine
         {
             // Fires on every update once ready; gunTimer only resets after a shot, so a ready
             // turret keeps trying each frame until a target exists.
-            if (gunTimer >= g)
+            if (gunTimer >= gunLimit)
             {
                 fireRocket();
             }

@@ -17,7 +17,7 @@ namespace evdaNor.Engine
 
         public override void update()
         {
-            if (gunTimer >= g)
+            if (gunTimer >= gunLimit)
             {
                 fireSlowBall();
             }

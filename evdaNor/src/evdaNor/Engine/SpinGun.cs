@@ -75,7 +75,7 @@ namespace evdaNor.Engine
         {
             if (gunTimer >= MINIMUM_COOL_DOWN)
             {
-                firePlasma();
+                fireSpinBall();
             }
             else
             {
@@ -94,18 +94,11 @@ namespace evdaNor.Engine
             gunRotation += rotationSpeed;
         }
 
-        private void firePlasma()
+        private void fireSpinBall()
         {
-            bool isClear = false;
-
             // Fires only when the enemy list is not empty; the aim does not depend on where
             // enemies are.
             if (director.getEnemys().Count > 0)
-            {
-                isClear = true;
-            }
-
-            if (isClear)
             {
                 MainData.soundBank.PlayCue("SpinShoot");
 

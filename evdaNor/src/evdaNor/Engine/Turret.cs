@@ -7,7 +7,7 @@ namespace evdaNor.Engine
 {
     /// <summary>
     /// The base turret fires a Projectile when an attackable enemy shares its row and gunTimer has
-    /// reached g. It dies when an enemy touches its hit box.
+    /// reached gunLimit. It dies when an enemy touches its hit box.
     /// </summary>
     class Turret
     {
@@ -25,9 +25,9 @@ namespace evdaNor.Engine
 
         protected Texture2D texture;
 
-        protected Rectangle b = new Rectangle();
+        protected Rectangle hitBox = new Rectangle();
 
-        protected int g = 400;
+        protected int gunLimit = MINIMUM_COOL_DOWN;
 
         /// <summary>
         /// The reload a turret needs before it fires again; the spin gun counts up to it.
@@ -35,7 +35,7 @@ namespace evdaNor.Engine
         protected const int MINIMUM_COOL_DOWN = 400;
 
         /// <summary>
-        /// The timer starts above g (400), so the first shot goes as soon as an enemy enters the
+        /// The timer starts above gunLimit (400), so the first shot goes as soon as an enemy enters the
         /// row. After that, at reloadSpeed 1, it takes 400 updates to recharge.
         /// </summary>
         protected int gunTimer = 6000;
@@ -46,9 +46,9 @@ namespace evdaNor.Engine
 
         private bool isDead = false;
 
-        private int cCounter = 0;
+        private int collisionCounter = 0;
 
-        private int cLimit = 20;
+        private int collisionLimit = 20;
 
         public Turret(Director d)
         {
@@ -77,10 +77,10 @@ namespace evdaNor.Engine
         /// </summary>
         protected void setHitBox()
         {
-            b.Height = (int)32;
-            b.Width = (int)32;
-            b.X = (int)position.X + 16;
-            b.Y = (int)position.Y + 16;
+            hitBox.Height = 32;
+            hitBox.Width = 32;
+            hitBox.X = (int)position.X + 16;
+            hitBox.Y = (int)position.Y + 16;
         }
 
         public void setUp(int x, int y)
@@ -105,7 +105,7 @@ namespace evdaNor.Engine
 
         public Rectangle getHitBox()
         {
-            return b;
+            return hitBox;
         }
 
         public Vector2 getPosition()
@@ -136,9 +136,9 @@ namespace evdaNor.Engine
 
         public virtual void update()
         {
-            // When charged with no target, gunTimer stays at or above g, so the row is checked
+            // When charged with no target, gunTimer stays at or above gunLimit, so the row is checked
             // again every update.
-            if (gunTimer >= g)
+            if (gunTimer >= gunLimit)
             {
                 fireProjectile();
             }
@@ -155,17 +155,17 @@ namespace evdaNor.Engine
         {
             // Collisions are checked only every 22nd update: the counter climbs from 0 to 21, then
             // resets.
-            if (cCounter > cLimit)
+            if (collisionCounter > collisionLimit)
             {
-                cCounter = 0;
-                foreach (Enemy temp in director.getEnemys())
+                collisionCounter = 0;
+                foreach (Enemy enemy in director.getEnemys())
                 {
                     // Unlike projectiles, this does not check isAttackable. Only the first enemy
                     // touching the turret takes the 2 damage.
-                    if (temp.getHitBox().Intersects(b))
+                    if (enemy.getHitBox().Intersects(hitBox))
                     {
                         turretDead();
-                        temp.damageEnemy(2);
+                        enemy.damageEnemy(2);
 
                         break;
                     }
@@ -173,7 +173,7 @@ namespace evdaNor.Engine
             }
             else
             {
-                cCounter++;
+                collisionCounter++;
             }
         }
 
@@ -192,14 +192,7 @@ namespace evdaNor.Engine
 
         protected void fireProjectile()
         {
-            bool fire = false;
             if (isEnemyThere())
-            {
-
-                fire = true;
-            }
-
-            if (fire == true)
             {
                 Projectile n = new Projectile(director, position);
                 n.load(director.getContent());

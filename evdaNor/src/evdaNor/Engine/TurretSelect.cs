@@ -45,8 +45,7 @@ namespace evdaNor.Engine
         {            
             // Indexes the player's live list, so it relies on update having synced turretCount and
             // reset the highlight after the list changed.
-            Turret t = player.getTurrets()[highlightedTurret];
-            return t;
+            return player.getTurrets()[highlightedTurret];
         }
 
         public TurretSelect(Player p)
@@ -220,15 +219,15 @@ namespace evdaNor.Engine
         {
             int x = 280;
             int y = 5;
-            float bScale = 0.6f;
+            float sideScale = 0.6f;
             // The side icons are turned by 60 degrees, negative on the left, around their top-left
             // corner.
-            float influence = MathHelper.ToRadians(60);
+            float sideRotation = MathHelper.ToRadians(60);
 
             if (getRightIcon() != highlightedTurret)
             {
-                sb.Draw(iconBack, new Vector2(mainPosition.X + x, mainPosition.Y + y), null, Color.White, influence, new Vector2(0, 0), 1, SpriteEffects.None, 1);
-                sb.Draw(icons[getRightIcon()].texture, new Vector2(mainPosition.X + x + 1, mainPosition.Y + y + 10), null, Color.White, influence, new Vector2(0, 0), bScale, SpriteEffects.None, 1);
+                sb.Draw(iconBack, new Vector2(mainPosition.X + x, mainPosition.Y + y), null, Color.White, sideRotation, new Vector2(0, 0), 1, SpriteEffects.None, 1);
+                sb.Draw(icons[getRightIcon()].texture, new Vector2(mainPosition.X + x + 1, mainPosition.Y + y + 10), null, Color.White, sideRotation, new Vector2(0, 0), sideScale, SpriteEffects.None, 1);
             }
         }
 
@@ -236,13 +235,13 @@ namespace evdaNor.Engine
         {
             int x = 25;
             int y = 60;
-            float bScale = 0.6f;
-            float influence = MathHelper.ToRadians(-60);
+            float sideScale = 0.6f;
+            float sideRotation = MathHelper.ToRadians(-60);
 
             if (getLeftIcon() != highlightedTurret)
             {
-                sb.Draw(iconBack, new Vector2(mainPosition.X + x, mainPosition.Y + y), null, Color.White, influence, new Vector2(0, 0), 1, SpriteEffects.None, 1);
-                sb.Draw(icons[getLeftIcon()].texture, new Vector2(mainPosition.X + x + 10, mainPosition.Y + y - 10), null, Color.White, influence, new Vector2(0, 0), bScale, SpriteEffects.None, 1);
+                sb.Draw(iconBack, new Vector2(mainPosition.X + x, mainPosition.Y + y), null, Color.White, sideRotation, new Vector2(0, 0), 1, SpriteEffects.None, 1);
+                sb.Draw(icons[getLeftIcon()].texture, new Vector2(mainPosition.X + x + 10, mainPosition.Y + y - 10), null, Color.White, sideRotation, new Vector2(0, 0), sideScale, SpriteEffects.None, 1);
             }
         }
 
