@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Graphics;
 namespace evdaNor.Engine
 {
     /// <summary>
-    ///     BattleVessel
     ///     A slow, sturdy vessel that drifts across the screen trailing a jet flame.
     /// </summary>
     internal class BattleShip : Enemy
@@ -44,8 +43,7 @@ namespace evdaNor.Engine
         public override void localUpdate()
         {
             flameJet.Update(director.getGameTime());
-            var newPos = new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y);
-            flameJet.AddParticles(newPos);
+            flameJet.AddParticles(new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y));
 
             //reset Hitbox
             if (hitBox.Width != 140)

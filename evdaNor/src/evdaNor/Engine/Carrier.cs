@@ -62,9 +62,7 @@ namespace evdaNor.Engine
 
             flameJet.Update(director.getGameTime());
 
-            Vector2 leftEffect = new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y);
-
-            flameJet.AddParticles(leftEffect);
+            flameJet.AddParticles(new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y));
 
             // Forced on every update to 210 px, wider than the base class sets it, so the hull
             // covers its full width.

@@ -49,8 +49,7 @@ namespace evdaNor.Engine
         public override void localUpdate()
         {
             flameJet.Update(director.getGameTime());
-            Vector2 temp =new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y);
-            flameJet.AddParticles(temp);
+            flameJet.AddParticles(new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y));
 
             // Damage of 1000 against 5 health kills the pod on the first update after its carrier
             // dies.

@@ -48,8 +48,7 @@ namespace evdaNor.Engine
         public override void localUpdate()
         {
             flameJet.Update(director.getGameTime());
-            Vector2 CHANGERPOSAJUST = new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y);
-            flameJet.AddParticles(CHANGERPOSAJUST);
+            flameJet.AddParticles(new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y));
             changeLane();
             updateBlur();
         }
@@ -100,7 +99,7 @@ namespace evdaNor.Engine
             if (blurCounter < blurLimit)
             {
                 blurCounter++;
-                float n = (float)blurCounter / (float)blurLimit;
+                float n = (float)blurCounter / blurLimit;
                 // Same fade as the shield: at 250 of 500, alpha is 135.
                 blurColor.A = (byte)((250 - (n * 250)) + 10);
             }

@@ -180,7 +180,7 @@ namespace evdaNor.Engine
 			{
                 Rock r = new Rock();
                 setRock(ref r);
-                r.position.X = random.Next(tileWidth, 1400);
+                r.position.X = random.Next(10, 1400);
                 rocks.Add(r);
 			}
 
@@ -192,7 +192,7 @@ namespace evdaNor.Engine
             // Next(1, 5) gives 1 to 4, so speed is 0.1 to 0.4 pixels per frame.
             r.speed = (float)random.Next(1, 5) / 10;
             // Y falls between 10 and 719 pixels.
-            r.position.Y = random.Next(tileWidth, 720);
+            r.position.Y = random.Next(10, 720);
             r.scale = (float)random.NextDouble() - .3f;
             r.rotation = (float)random.NextDouble();
         }
@@ -613,8 +613,6 @@ namespace evdaNor.Engine
                     // changed while it is being walked.
                     deadEnemys.Add(e);
                 }
-
-                enemys[i] = e;
             }
 
             foreach (Enemy e in deadEnemys)
@@ -857,7 +855,7 @@ namespace evdaNor.Engine
                 fadeTimer++;
                 // fadeTimer goes from 1 to fadeLimit (500) frames; at 250 the alpha is 255 * 0.5 =
                 // 127 after the byte cast.
-                float percentage = ((float)fadeTimer / (float)fadeLimit);
+                float percentage = ((float)fadeTimer / fadeLimit);
 
                 fadeColor.A = (byte)(255 * percentage);
             }

@@ -244,7 +244,7 @@ namespace evdaNor.Engine
                 }
                 // Alpha falls as the counter rises. At 50 of 100, alpha is 250 - 125 + 10 = 135;
                 // at 100 it is 10.
-                float n = (float)shieldCounter / (float)shieldLimit;
+                float n = (float)shieldCounter / shieldLimit;
                 shieldColor.A = (byte)((250 - (n * 250)) + 10);
                 // A random angle of 0..1 radians each update makes the field jitter.
                 shieldRotation = (float)director.getRandom().NextDouble();
@@ -261,7 +261,7 @@ namespace evdaNor.Engine
             shieldCounter = 0;
             // Colour tracks remaining health. At 3 of 5, n = 0.6 gives R 97 and G, B 153. Near
             // zero health it turns red.
-            float n = MathHelper.Clamp((float)health / (float)healthMax, 0f, 1f);
+            float n = MathHelper.Clamp((float)health / healthMax, 0f, 1f);
             shieldColor.R = (byte)(250 - (n * 255));
             shieldColor.B = (byte)(n * 255);
             shieldColor.G = (byte)(n * 255);

@@ -78,7 +78,7 @@ namespace evdaNor.Engine
 
             // Each update's spin step is bombCounter / bombLimit radians: 0.25 at 250 and 1.0 at
             // 1000. The spin therefore speeds up as detonation nears.
-            rotation += ((float)(bombCounter) / (float)bombLimit);
+            rotation += ((float)bombCounter / bombLimit);
 
             // A new red channel every update makes the sprite flicker.
             color.R = (byte)director.getRandom().Next(0, 250);
@@ -184,7 +184,7 @@ namespace evdaNor.Engine
             spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.Additive);
             // Offsetting by 35 and using origin (35, 35) makes the sprite rotate about that point
             // while keeping its top-left at position.
-            spriteBatch.Draw(texture, new Vector2(position.X + 35, position.Y + 35), null, color, rotation, new Vector2((int)35, (int)35), 1.0f, SpriteEffects.None, 1.0f);
+            spriteBatch.Draw(texture, new Vector2(position.X + 35, position.Y + 35), null, color, rotation, new Vector2(35, 35), 1.0f, SpriteEffects.None, 1.0f);
             spriteBatch.End();
             spriteBatch.Begin();
             drawForceField(spriteBatch);

@@ -29,7 +29,7 @@ namespace evdaNor.Engine
         Vector2 previousPosition;
 
         Vector2 targetPosition;
-        Vector2 overlayOrigin;
+        Vector2 overlayScale;
 
         float angle;
         float previousAngle;
@@ -252,10 +252,10 @@ namespace evdaNor.Engine
             color.R = (byte)director.getRandom().Next(100, 250);
             color.G = (byte)director.getRandom().Next(100,250);
 
-            overlayOrigin.X = 0.4f - (float)director.getRandom().NextDouble() / 5;
+            overlayScale.X = 0.4f - (float)director.getRandom().NextDouble() / 5;
             // The overlay scale follows the beam length minus up to 1/12, so it stays about as
             // long as the beam while jittering a little.
-            overlayOrigin.Y = getScaleStretch().X - (float)director.getRandom().NextDouble() / 12;
+            overlayScale.Y = getScaleStretch().X - (float)director.getRandom().NextDouble() / 12;
         }
 
         private void checkCollisions(Finder f)
@@ -299,10 +299,9 @@ namespace evdaNor.Engine
                             if (!sourceMirror.Equals(m))
                             {
                                 f.isIdle = true;
-                                Mirror tM = (Mirror)m;
                                 // The mirror is switched on every step that the finder overlaps
                                 // it.
-                                tM.on();
+                                ((Mirror)m).on();
                                 targetPosition = f.finderPosition;
                                 finder = f;
                             }
@@ -312,8 +311,7 @@ namespace evdaNor.Engine
                         else
                         {
                             f.isIdle = true;
-                            Mirror tM = (Mirror)m;
-                            tM.on();
+                            ((Mirror)m).on();
                             targetPosition = f.finderPosition;
                             finder = f;
                         }
@@ -348,9 +346,7 @@ namespace evdaNor.Engine
         /// </summary>
         private Vector2 getDistance(Vector2 position, Vector2 targetPosition)
         {
-            Vector2 value = targetPosition - position;
-
-            return value;
+            return targetPosition - position;
         }
         /// <summary>
         /// this finds out the scale needed to the stretch the laser from the start position to the end position.
@@ -424,7 +420,7 @@ namespace evdaNor.Engine
                         SpriteEffects.None, 1.0f);
 
                     sb.Draw(textureOverlay, position + getDistance(position, targetPosition) / 2, null, color,
-                       getRotation(), new Vector2(texture.Width, texture.Height) / 2, overlayOrigin, SpriteEffects.None,
+                       getRotation(), new Vector2(texture.Width, texture.Height) / 2, overlayScale, SpriteEffects.None,
                        1.0f);
                 
 

@@ -66,8 +66,7 @@ namespace evdaNor.Engine
             }
 
             flameJet.Update(director.getGameTime());
-            var newPos = new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y);
-            flameJet.AddParticles(newPos);
+            flameJet.AddParticles(new Vector2(position.X + jetPosition.X, jetPosition.Y + position.Y));
 
             // Steady spin on top of the extra spin that grow and close add.
             rotation += .03f;
