@@ -428,11 +428,7 @@ namespace evdaNor
         /// </summary>
         private static string constructSaveString(string filePath)
         {
-            string value = "Error";
-
-            value = filePath + " |  | " + getTimePlayed(timePlayedTemp);
-
-            return value;
+            return filePath + " |  | " + getTimePlayed(timePlayedTemp);
         }
 
         /// <summary>
@@ -473,7 +469,7 @@ namespace evdaNor
 
 
                 // If the file is missing or corrupt, Load throws and this returns false.
-                saveDevice.Load(containerName, getFileName(), DeserializeTest);
+                saveDevice.Load(containerName, getFileName(), DeserializePlayerData);
 
                 hasGameLoaded = true;
 
@@ -487,7 +483,7 @@ namespace evdaNor
             return true;
         }
 
-        private static void DeserializeTest(Stream stream)
+        private static void DeserializePlayerData(Stream stream)
         {
             SaveData save = serializer.Deserialize(stream) as SaveData;
 
@@ -527,7 +523,7 @@ namespace evdaNor
         {
             try
             {
-                saveDevice.Save(containerName, getFileName(), SerializeTest);
+                saveDevice.Save(containerName, getFileName(), SerializePlayerData);
                 return true;
             }
             catch
@@ -535,7 +531,7 @@ namespace evdaNor
                 return false;
             }
         }
-        private static void SerializeTest(Stream stream)
+        private static void SerializePlayerData(Stream stream)
         {
             SaveData save = new SaveData();
 
@@ -546,12 +542,7 @@ namespace evdaNor
         /// </summary>
         private static string getFileName()
         {
-            string value = "Error";
-
-            string extension = ".xml";
-
-            value = "MainSave" + extension;
-            return value;
+            return "MainSave.xml";
         }
         #endregion
 
@@ -571,33 +562,25 @@ namespace evdaNor
         /// </summary>
         private static float soundLevel(int number)
         {
-            float value = 0f;
             // The 0 to 10 setting becomes a volume from 0 to 1; musicLevel 7 gives 0.7.
-            value = ((number / 10f));
-
-            return value;
+            return number / 10f;
         }
 
 
         #endregion
 
         #region general requests
-        public static int[] getLevelScore(string p)
+        public static int[] getLevelScore(string levelNumber)
         {
             int[] scores = new int[3];
 
-            // Format has no placeholder, so the argument is ignored; the path ends up as
-            // Content/Levels/Level_<p>.txt.
-            string check = string.Format("Levels/Level_", 0);
-            check += p;
-            check = "Content/" + check;
-            check += ".txt";
+            // The path is Content/Levels/Level_<levelNumber>.txt.
+            string path = "Levels/Level_";
+            path += levelNumber;
+            path = "Content/" + path;
+            path += ".txt";
 
-            
-
-            List<string> list = new List<string>();
-
-            using (StreamReader reader = new StreamReader(check))
+            using (StreamReader reader = new StreamReader(path))
             {
                 // The first line is the level name, which getLevelName() reads; the next three are
                 // the score thresholds, and a missing file or non-number throws.
@@ -610,16 +593,15 @@ namespace evdaNor
             return scores;
         }
 
-        public static String getLevelName(string p)
+        public static String getLevelName(string levelNumber)
         {
             string value = "ERROR";
-            string check = string.Format("Levels/Level_", 0);
-            check += p;
-            check = "Content/"+check;
-            check += ".txt";
-            List<string> list = new List<string>();
+            string path = "Levels/Level_";
+            path += levelNumber;
+            path = "Content/"+path;
+            path += ".txt";
 
-            using (StreamReader reader = new StreamReader(check))
+            using (StreamReader reader = new StreamReader(path))
             {
                 value = reader.ReadLine();
 

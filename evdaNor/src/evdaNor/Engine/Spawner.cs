@@ -173,20 +173,20 @@ namespace evdaNor.Engine
             }
         }
         //load map in from file
-        public string[,] loadMap(string p)
+        public string[,] loadMap(string levelNumber)
         {
-            string s;
+            string path;
             string[,] tileMap = new string[director.getWidth(), director.getHeight()];
 
-            // Builds "Content/Levels/Level_<p>.txt". For example, p = "3" gives
-            // Content/Levels/Level_3.txt.
-            s = string.Format("Levels/Level_", new object[0]);
-            s += p;
-            s = "Content/" + s;
-            s += ".txt";
+            // Builds "Content/Levels/Level_<levelNumber>.txt". For example, levelNumber = "3"
+            // gives Content/Levels/Level_3.txt.
+            path = "Levels/Level_";
+            path += levelNumber;
+            path = "Content/" + path;
+            path += ".txt";
 
 
-            using (StreamReader sr = new StreamReader(s))
+            using (StreamReader sr = new StreamReader(path))
             {
                 //ignore the level header
                 sr.ReadLine();
