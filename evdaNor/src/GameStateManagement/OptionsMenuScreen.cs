@@ -13,13 +13,13 @@ namespace GameStateManagement
         /// Label shown for the sound-effect volume; its text is rewritten each time the level
         /// changes.
         /// </summary>
-        private MenuEntry EffectsLevel;
+        private MenuEntry effectsEntry;
         
-        private MenuEntry MusicLevel;
+        private MenuEntry musicEntry;
 
-        private MenuEntry autoSaveEnabled;
+        private MenuEntry autoEntry;
 
-        private MenuEntry deleteSave;
+        private MenuEntry deleteEntry;
 
         int effectsLevel;
 
@@ -43,36 +43,36 @@ namespace GameStateManagement
 
             musicLevel = evdaNor.MainData.musicLevel;
 
-            EffectsLevel = new MenuEntry("Sound Effect Level :" + effectsLevel);
+            effectsEntry = new MenuEntry("Sound Effect Level :" + effectsLevel);
             
-            MusicLevel = new MenuEntry("Music Level : " + musicLevel);
+            musicEntry = new MenuEntry("Music Level : " + musicLevel);
 
-            autoSaveEnabled = new MenuEntry("Auto Save Enabled : " + getAutoAnswer());
+            autoEntry = new MenuEntry("Auto Save Enabled : " + getAutoAnswer());
 
-            deleteSave = new MenuEntry("Delete Game Data");
+            deleteEntry = new MenuEntry("Delete Game Data");
     
             SetMenuEntryText();
 
             MenuEntry back = new MenuEntry("Back");
 
-            EffectsLevel.Selected += effectsEntrySelected;
+            effectsEntry.Selected += effectsEntrySelected;
 
-            MusicLevel.Selected += musicEntrySelected;
+            musicEntry.Selected += musicEntrySelected;
 
-            autoSaveEnabled.Selected += autoEntrySelected;
+            autoEntry.Selected += autoEntrySelected;
 
-            deleteSave.Selected += deleteEntrySelected;
+            deleteEntry.Selected += deleteEntrySelected;
 
             back.Selected += OnCancel;
 
-            MenuEntries.Add(EffectsLevel);
+            MenuEntries.Add(effectsEntry);
 
-            MenuEntries.Add(MusicLevel);
+            MenuEntries.Add(musicEntry);
 
             // Deleting progress is offered only when no game is in progress.
             if (!evdaNor.MainData.gameInProgress)
             {
-                MenuEntries.Add(deleteSave);
+                MenuEntries.Add(deleteEntry);
             }
 
             MenuEntries.Add(back);
@@ -84,9 +84,9 @@ namespace GameStateManagement
         /// </summary>
         void SetMenuEntryText()
         {
-            EffectsLevel.Text = "Sound Effect Level : " + (effectsLevel != 0 ? effectsLevel.ToString() : "Muted");
-            MusicLevel.Text = "Music Level : " + (musicLevel != 0 ? musicLevel.ToString() : "Muted");
-            autoSaveEnabled.Text = "Auto Save Enabled : " + getAutoAnswer();
+            effectsEntry.Text = "Sound Effect Level : " + (effectsLevel != 0 ? effectsLevel.ToString() : "Muted");
+            musicEntry.Text = "Music Level : " + (musicLevel != 0 ? musicLevel.ToString() : "Muted");
+            autoEntry.Text = "Auto Save Enabled : " + getAutoAnswer();
         }
 
         /// <summary>
@@ -104,11 +104,11 @@ namespace GameStateManagement
 
             if (effectsLevel != 0)
             {
-                EffectsLevel.Text = "Sound Effect Level : " + effectsLevel;
+                effectsEntry.Text = "Sound Effect Level : " + effectsLevel;
             }
             else
             {
-                EffectsLevel.Text = "Sound Effect Level : Muted";
+                effectsEntry.Text = "Sound Effect Level : Muted";
             }
 
             evdaNor.MainData.effectsLevel = effectsLevel;
@@ -133,11 +133,11 @@ namespace GameStateManagement
 
             if (musicLevel != 0)
             {
-                MusicLevel.Text = "Music Level: " + musicLevel;
+                musicEntry.Text = "Music Level: " + musicLevel;
             }
             else
             {
-                MusicLevel.Text = "Music Level: Muted";
+                musicEntry.Text = "Music Level: Muted";
             }
 
             evdaNor.MainData.musicLevel = musicLevel;
@@ -154,14 +154,14 @@ namespace GameStateManagement
         {
             MessageBoxScreen msg = new MessageBoxScreen("Are you sure you want to delete all game data?");
 
-            msg.Accepted += ConfirmQuitMessageBoxAccepted;
+            msg.Accepted += ConfirmDeleteMessageBoxAccepted;
             this.ScreenManager.AddScreen(msg, ControllingPlayer);
         }
 
         /// <summary>
         /// Deletes the save, starts a fresh player record and closes this screen.
         /// </summary>
-        void ConfirmQuitMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
+        void ConfirmDeleteMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
         {
             evdaNor.MainData.deleteSave();
             evdaNor.MainData.newPlayer();
@@ -184,7 +184,7 @@ namespace GameStateManagement
 
             evdaNor.MainData.autoSaveEnabled = autoSave;
 
-            autoSaveEnabled.Text = "Auto Save Enabled : " + getAutoAnswer();
+            autoEntry.Text = "Auto Save Enabled : " + getAutoAnswer();
 
             SetMenuEntryText();
         }

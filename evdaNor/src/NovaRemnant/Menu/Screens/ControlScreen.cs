@@ -115,12 +115,12 @@ namespace NovaRemnant.Menu.Screens
 
             spriteBatch.Begin();
 
-            spriteBatch.Draw(background, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_XPOS), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_XPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
+            spriteBatch.Draw(background, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_YPOS), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_YPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
 
-            spriteBatch.Draw(control, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_XPOS), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_XPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
+            spriteBatch.Draw(control, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_YPOS), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_YPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
 
             // The back prompt is drawn at a fixed spot for a 1280 by 720 screen.
-            spriteBatch.Draw(back, new Vector2(100, 600), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_XPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
+            spriteBatch.Draw(back, new Vector2(100, 600), null, Color.White, MinimumThresholds.MINIMUM_ROTATION, new Vector2(MinimumThresholds.NO_XPOS, MinimumThresholds.NO_YPOS), MinimumThresholds.NO_SCALE, SpriteEffects.None, 1f);
 
             spriteBatch.End();
 

@@ -21,7 +21,7 @@ namespace evdaNor.Menu.Screens
         ContentManager content;
         SpriteFont font;
         Texture2D background;
-        Texture2D back;
+        Texture2D continueTexture;
         InputHelper inputHelper = new InputHelper();
 
         int scoreDisplay;
@@ -48,7 +48,7 @@ namespace evdaNor.Menu.Screens
 
             background = content.Load<Texture2D>("Menu//background");
             star = content.Load<Texture2D>("Menu//LevelSelect//Star");
-            back = content.Load<Texture2D>("Sprites//Interface//Continue");
+            continueTexture = content.Load<Texture2D>("Sprites//Interface//Continue");
             font = content.Load<SpriteFont>("Fonts//LargeFont");
 
             if (MainData.getTotalStars() > 30)
@@ -179,7 +179,7 @@ namespace evdaNor.Menu.Screens
             spriteBatch.Begin();
             spriteBatch.Draw(background, new Vector2(0, 0), null, Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
 
-            spriteBatch.Draw(back, new Vector2(1000, 600), null, Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
+            spriteBatch.Draw(continueTexture, new Vector2(1000, 600), null, Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
 
             string text = "Game Completed";
             Vector2 position = new Vector2(640, 120);
